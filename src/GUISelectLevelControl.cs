@@ -179,6 +179,11 @@ public class GUISelectLevelControl : MonoBehaviour
 				}
 			}
 		}
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			audioControl.PlayClick();
+			StartCoroutine(FadeOutCoroutine("MainMenu"));
+		}
 		if (HasMoveData)
 		{
 			distX = Mathf.Abs(startPos.x - endPos.x);
@@ -219,12 +224,6 @@ public class GUISelectLevelControl : MonoBehaviour
 							obj = hit.collider.gameObject.name;
 						}
 					}
-				}
-				// Escape is only checked while a gesture is being handled.
-				if (Input.GetKeyDown(KeyCode.Escape))
-				{
-					audioControl.PlayClick();
-					StartCoroutine(FadeOutCoroutine("MainMenu"));
 				}
 				if (obj != string.Empty)
 				{
