@@ -11,6 +11,7 @@ public class BTN_NextLevelControl : MonoBehaviour {
 	public Texture RestrictedTexture;
 	//если уровень закрыт, текстура будет той же, что и при нажатии (PressedTexture)
 	private Texture OriginalTexture;
+	private bool PressedHere;
 
 	public virtual void Start () {
 	
@@ -21,13 +22,14 @@ public class BTN_NextLevelControl : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0)) {
 			// Only a press that starts on this button saves the current texture and shows the
 			// pressed image.
-			if (guiTexture.HitTest(Input.mousePosition)) {
+			PressedHere = guiTexture.HitTest(Input.mousePosition);
+			if (PressedHere) {
 				OriginalTexture = guiTexture.texture; 	//сохраняем текстуру
 				guiTexture.texture = PressedTexture;	//меняем на текстуру в момент нажатия
 			}
 		}
 		//проверка, что кнопка "отжимается", только если игрок кликнул на неё, а не в другом месте экрана
-		if (Input.GetMouseButtonUp(0) && guiTexture.HitTest(Input.mousePosition))
+		if (Input.GetMouseButtonUp(0) && PressedHere && guiTexture.HitTest(Input.mousePosition))
 		{
 			guiTexture.texture = OriginalTexture;				//текстура принимает исходное значение на случай, если уровень недоступен
 			guiTexture.texture = PressedTexture;
