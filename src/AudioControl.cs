@@ -90,7 +90,7 @@ public class AudioControl : MonoBehaviour
 		{
 			audio.clip = AudioRotateCam;
 			// Volume 3 is above the AudioSource range of 0 to 1, so it acts as full volume.
-			audio.volume = (float)3;
+			audio.volume = 3f;
 			audio.Play();
 			return;
 		}
@@ -105,7 +105,7 @@ public class AudioControl : MonoBehaviour
 		else
 		{
 			audio.clip = AudioWin;
-			audio.volume = (float)1;
+			audio.volume = 1f;
 			audio.Play();
 			return;
 		}

@@ -36,7 +36,7 @@ public class GUISelectLevelControl : MonoBehaviour
 	public GUISelectLevelControl()
 	{
 		LevelCount = 30;
-		minDist = (float)40;
+		minDist = 40f;
 	}
 
 	/// <summary>
@@ -81,13 +81,13 @@ public class GUISelectLevelControl : MonoBehaviour
 		{
 			// Levels whose scene is not in the build get the not-found material and are never
 			// written to preferences.
-			if (!Application.CanStreamedLevelBeLoaded(gameObject3.name.ToString()))
+			if (!Application.CanStreamedLevelBeLoaded(gameObject3.name))
 			{
 				gameObject3.renderer.material = NotFoundedMaterial;
 				continue;
 			}
 			// An unseen level is stored as locked and its children hidden.
-			if (!PlayerPrefs.HasKey(gameObject3.name.ToString()))
+			if (!PlayerPrefs.HasKey(gameObject3.name))
 			{
 				enumerator = UnityRuntimeServices.GetEnumerator(gameObject3.transform);
 				while (enumerator.MoveNext())
@@ -101,10 +101,10 @@ public class GUISelectLevelControl : MonoBehaviour
 					transform.gameObject.SetActive(false);
 					UnityRuntimeServices.Update(enumerator, transform);
 				}
-				PlayerPrefs.SetInt(gameObject3.name.ToString(), 0);
+				PlayerPrefs.SetInt(gameObject3.name, 0);
 				continue;
 			}
-			num2 = PlayerPrefs.GetInt(gameObject3.name.ToString());
+			num2 = PlayerPrefs.GetInt(gameObject3.name);
 			num3 = num2;
 			if (num3 == 0)
 			{
@@ -148,14 +148,14 @@ public class GUISelectLevelControl : MonoBehaviour
 		AudioControl audioControl = (AudioControl)GetComponent(typeof(AudioControl));
 		if (Input.GetMouseButtonDown(0))
 		{
-			startPos = (Vector2)Input.mousePosition;
+			startPos = Input.mousePosition;
 			HasMoveData = false;
 		}
 		if (Input.GetMouseButtonUp(0))
 		{
-			endPos = (Vector2)Input.mousePosition;
+			endPos = Input.mousePosition;
 			// Release to the right of the press gives signX true, which moves left through zones.
-			signX = Mathf.Sign(endPos.x - startPos.x) > (float)0;
+			signX = Mathf.Sign(endPos.x - startPos.x) > 0;
 			HasMoveData = true;
 		}
 		if (Input.touchCount == 1)
@@ -173,7 +173,7 @@ public class GUISelectLevelControl : MonoBehaviour
 				case TouchPhase.Ended:
 				{
 					endPos = touch.position;
-					signX = Mathf.Sign(endPos.x - startPos.x) > (float)0;
+					signX = Mathf.Sign(endPos.x - startPos.x) > 0;
 					HasMoveData = true;
 					break;
 				}

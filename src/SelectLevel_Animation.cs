@@ -110,13 +110,13 @@ public class SelectLevel_Animation : MonoBehaviour
 			nameCurrentAnimation = text;
 			if (!flag)
 			{
-				animation[text].speed = (float)1;
-				animation[text].time = (float)0;
+				animation[text].speed = 1f;
+				animation[text].time = 0f;
 				animation.Play(text);
 			}
 			else
 			{
-				animation[text].speed = (float)-1;
+				animation[text].speed = -1f;
 				animation[text].time = animation[text].length;
 				animation.Play(text);
 			}

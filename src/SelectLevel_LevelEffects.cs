@@ -17,7 +17,7 @@ public class SelectLevel_LevelEffects : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		transform.Rotate(Vector3.up * Time.deltaTime * (float)30);
+		transform.Rotate(Vector3.up * Time.deltaTime * 30f);
 	}
 
 	public virtual void Main()

@@ -73,11 +73,11 @@ public class _LevelControl : MonoBehaviour
 
 		// Each finish tile gets its own endless blink coroutine, which runs until this object is
 		// disabled or destroyed.
-		for (int count = ((System.Array)finishObjects).Length; index < count; index++)
+		for (int count = finishObjects.Length; index < count; index++)
 
 			StartCoroutine(BlinkCoroutine(finishObjects[index], AltFinishMaterail));
 
-		CountFinish = ((System.Array)goFinish).Length;
+		CountFinish = goFinish.Length;
 
 		UIScene = GameObject.FindGameObjectWithTag("UIScene");
 
@@ -109,7 +109,7 @@ public class _LevelControl : MonoBehaviour
 
 		GameObject[] players = goPlayers;
 
-		for (int count = ((System.Array)players).Length; index < count; index++)
+		for (int count = players.Length; index < count; index++)
 
 		{
 
@@ -306,7 +306,7 @@ public class _LevelControl : MonoBehaviour
 
 		// Every cube checks its possible moves before any cube starts moving, in the sorted
 		// front-to-back order.
-		for (count = ((System.Array)players).Length; index < count; index++)
+		for (count = players.Length; index < count; index++)
 
 		{
 
@@ -322,7 +322,7 @@ public class _LevelControl : MonoBehaviour
 
 		int countSecond;
 
-		for (countSecond = ((System.Array)playersSecond).Length; indexSecond < countSecond; indexSecond++)
+		for (countSecond = playersSecond.Length; indexSecond < countSecond; indexSecond++)
 
 		{
 
@@ -442,7 +442,7 @@ public class _LevelControl : MonoBehaviour
 
 			GameObject[] players = goPlayers;
 
-			for (int count = ((System.Array)players).Length; index < count; index++)
+			for (int count = players.Length; index < count; index++)
 
 			{
 
