@@ -25,8 +25,7 @@ public class BuyDialogBoxClick : MonoBehaviour
 		if (Application.platform == RuntimePlatform.Android && Input.touchCount == 1)
 		{
 			Touch touch = Input.touches[0];
-			TouchPhase phase = touch.phase;
-			if (phase == TouchPhase.Ended)
+			if (touch.phase == TouchPhase.Ended)
 			{
 				if (guiTexture.HitTest(touch.position))
 				{

@@ -27,14 +27,11 @@ public class DemoSelectLevelControl : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		int num = default(int);
-		GameObject gameObject = null;
 		if (isDemo && jsSLA.CurrentZone != 1)
 		{
-			for (num = 0; num < goBuyItem.transform.childCount; num++)
+			for (int num = 0; num < goBuyItem.transform.childCount; num++)
 			{
-				gameObject = goBuyItem.transform.GetChild(num).gameObject;
-				gameObject.SetActive(true);
+				goBuyItem.transform.GetChild(num).gameObject.SetActive(true);
 			}
 			currectState = true;
 			return;
@@ -47,10 +44,9 @@ public class DemoSelectLevelControl : MonoBehaviour
 			}
 			else
 			{
-				for (num = 0; num < goBuyItem.transform.childCount; num++)
+				for (int num = 0; num < goBuyItem.transform.childCount; num++)
 				{
-					gameObject = goBuyItem.transform.GetChild(num).gameObject;
-					gameObject.SetActive(false);
+					goBuyItem.transform.GetChild(num).gameObject.SetActive(false);
 				}
 				currectState = false;
 			}

@@ -34,8 +34,7 @@ public class GUIMainMenuControl : MonoBehaviour
 		if (Input.touchCount == 1)
 		{
 			Touch touch = Input.touches[0];
-			TouchPhase phase = touch.phase;
-			if (phase == TouchPhase.Began && _GUIText.HitTest(touch.position))
+			if (touch.phase == TouchPhase.Began && _GUIText.HitTest(touch.position))
 			{
 				obj = gameObject.name;
 			}

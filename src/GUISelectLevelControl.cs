@@ -47,14 +47,12 @@ public class GUISelectLevelControl : MonoBehaviour
 	{
 		int num = 1;
 		SelectLevel_Animation selectLevel_Animation;
-		bool flag;
 		GameObject gameObject;
 		if (PlayerPrefs.HasKey("CurrentZone"))
 		{
 			num = PlayerPrefs.GetInt("CurrentZone");
 			selectLevel_Animation = (SelectLevel_Animation)Camera.main.GetComponent(typeof(SelectLevel_Animation));
-			flag = selectLevel_Animation.SelectZone(1, num);
-			if (flag)
+			if (selectLevel_Animation.SelectZone(1, num))
 			{
 				gameObject = GameObject.FindGameObjectWithTag("ZoneName");
 				gameObject.guiText.text = "ZONE " + num.ToString();
@@ -70,14 +68,11 @@ public class GUISelectLevelControl : MonoBehaviour
 			PlayerPrefs.SetInt("Level 1-1", 1);
 		}
 		int num2 = default(int);
-		GameObject[] array = null;
-		array = GameObject.FindGameObjectsWithTag("CubeLevel");
-		int num3;
 		Transform transform;
 		IEnumerator enumerator;
 		// Each CubeLevel object is named after its scene; saved value 0 means locked, 1 open, 2
 		// completed.
-		foreach (GameObject gameObject3 in array)
+		foreach (GameObject gameObject3 in GameObject.FindGameObjectsWithTag("CubeLevel"))
 		{
 			// Levels whose scene is not in the build get the not-found material and are never
 			// written to preferences.
@@ -105,8 +100,7 @@ public class GUISelectLevelControl : MonoBehaviour
 				continue;
 			}
 			num2 = PlayerPrefs.GetInt(gameObject3.name);
-			num3 = num2;
-			if (num3 == 0)
+			if (num2 == 0)
 			{
 				enumerator = UnityRuntimeServices.GetEnumerator(gameObject3.transform);
 				while (enumerator.MoveNext())
@@ -121,7 +115,7 @@ public class GUISelectLevelControl : MonoBehaviour
 					UnityRuntimeServices.Update(enumerator, transform);
 				}
 			}
-			else if (num3 == 2)
+			else if (num2 == 2)
 			{
 				SelectLevel_Properties selectLevel_Properties = (SelectLevel_Properties)gameObject3.GetComponent(typeof(SelectLevel_Properties));
 				IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(gameObject3.transform);
@@ -161,8 +155,7 @@ public class GUISelectLevelControl : MonoBehaviour
 		if (Input.touchCount == 1)
 		{
 			Touch touch = Input.touches[0];
-			TouchPhase phase = touch.phase;
-			switch (phase)
+			switch (touch.phase)
 			{
 				case TouchPhase.Began:
 				{
@@ -215,8 +208,7 @@ public class GUISelectLevelControl : MonoBehaviour
 				if (Input.touchCount == 1)
 				{
 					Touch touch2 = Input.touches[0];
-					TouchPhase phase2 = touch2.phase;
-					if (phase2 == TouchPhase.Began)
+					if (touch2.phase == TouchPhase.Began)
 					{
 						ray = Camera.main.ScreenPointToRay(touch2.position);
 						if (Physics.Raycast(ray, out hit))

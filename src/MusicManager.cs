@@ -43,15 +43,14 @@ public class MusicManager : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool num = true;
-		if (audio.isPlaying == num && !currentState)
+		if (audio.isPlaying && !currentState)
 		{
 			audio.Stop();
 			currentState = false;
 		}
 		// When a clip ends the next song plays, wrapping after the last one; with 3 songs the
 		// index goes 1, 2, 0.
-		if (!audio.isPlaying && currentState == num)
+		if (!audio.isPlaying && currentState)
 		{
 			currentSong++;
 			if (currentSong >= songs.Length)

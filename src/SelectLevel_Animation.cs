@@ -40,8 +40,7 @@ public class SelectLevel_Animation : MonoBehaviour
 			{
 				num = CurrentZone - 1;
 			}
-			bool num2 = SelectZone(CurrentZone, num);
-			if (num2)
+			if (SelectZone(CurrentZone, num))
 			{
 				PlayerPrefs.SetInt("CurrentZone", num);
 				GameObject gameObject = GameObject.FindGameObjectWithTag("ZoneName");
@@ -68,8 +67,7 @@ public class SelectLevel_Animation : MonoBehaviour
 			{
 				num = CurrentZone + 1;
 			}
-			bool num2 = SelectZone(CurrentZone, num);
-			if (num2)
+			if (SelectZone(CurrentZone, num))
 			{
 				PlayerPrefs.SetInt("CurrentZone", num);
 				GameObject gameObject = GameObject.FindGameObjectWithTag("ZoneName");

@@ -193,8 +193,6 @@ public class _LevelControl : MonoBehaviour
 
 		i = 0;
 
-		Vector3 direction;
-
 		// Selection sort so that the cube furthest ahead in the move direction comes first. Left
 		// puts the lowest z first, right the highest z, back the highest x and forward the lowest
 		// x.
@@ -212,9 +210,7 @@ public class _LevelControl : MonoBehaviour
 
 			{
 
-				direction = move;
-
-				if (direction == Vector3.left)
+				if (move == Vector3.left)
 
 				{
 
@@ -230,7 +226,7 @@ public class _LevelControl : MonoBehaviour
 
 				}
 
-				 else if (direction == Vector3.right)
+				 else if (move == Vector3.right)
 
 				{
 
@@ -246,7 +242,7 @@ public class _LevelControl : MonoBehaviour
 
 				}
 
-				 else if (direction == Vector3.back)
+				 else if (move == Vector3.back)
 
 				{
 
@@ -262,7 +258,7 @@ public class _LevelControl : MonoBehaviour
 
 				}
 
-				 else if (direction == Vector3.forward)
+				 else if (move == Vector3.forward)
 
 				{
 
