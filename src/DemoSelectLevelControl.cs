@@ -29,9 +29,9 @@ public class DemoSelectLevelControl : MonoBehaviour
 	{
 		if (isDemo && jsSLA.CurrentZone != 1)
 		{
-			for (int num = 0; num < goBuyItem.transform.childCount; num++)
+			for (int i = 0; i < goBuyItem.transform.childCount; i++)
 			{
-				goBuyItem.transform.GetChild(num).gameObject.SetActive(true);
+				goBuyItem.transform.GetChild(i).gameObject.SetActive(true);
 			}
 			currectState = true;
 			return;
@@ -44,9 +44,9 @@ public class DemoSelectLevelControl : MonoBehaviour
 			}
 			else
 			{
-				for (int num = 0; num < goBuyItem.transform.childCount; num++)
+				for (int i = 0; i < goBuyItem.transform.childCount; i++)
 				{
-					goBuyItem.transform.GetChild(num).gameObject.SetActive(false);
+					goBuyItem.transform.GetChild(i).gameObject.SetActive(false);
 				}
 				currectState = false;
 			}

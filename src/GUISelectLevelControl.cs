@@ -45,17 +45,17 @@ public class GUISelectLevelControl : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		int num = 1;
+		int savedZone = 1;
 		SelectLevel_Animation selectLevel_Animation;
 		GameObject gameObject;
 		if (PlayerPrefs.HasKey("CurrentZone"))
 		{
-			num = PlayerPrefs.GetInt("CurrentZone");
+			savedZone = PlayerPrefs.GetInt("CurrentZone");
 			selectLevel_Animation = (SelectLevel_Animation)Camera.main.GetComponent(typeof(SelectLevel_Animation));
-			if (selectLevel_Animation.SelectZone(1, num))
+			if (selectLevel_Animation.SelectZone(1, savedZone))
 			{
 				gameObject = GameObject.FindGameObjectWithTag("ZoneName");
-				gameObject.guiText.text = "ZONE " + num.ToString();
+				gameObject.guiText.text = "ZONE " + savedZone.ToString();
 			}
 		}
 		else
@@ -67,24 +67,24 @@ public class GUISelectLevelControl : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("Level 1-1", 1);
 		}
-		int num2 = default(int);
+		int levelState = default(int);
 		Transform transform;
 		IEnumerator enumerator;
 		// Each CubeLevel object is named after its scene; saved value 0 means locked, 1 open, 2
 		// completed.
-		foreach (GameObject gameObject3 in GameObject.FindGameObjectsWithTag("CubeLevel"))
+		foreach (GameObject cubeLevel in GameObject.FindGameObjectsWithTag("CubeLevel"))
 		{
 			// Levels whose scene is not in the build get the not-found material and are never
 			// written to preferences.
-			if (!Application.CanStreamedLevelBeLoaded(gameObject3.name))
+			if (!Application.CanStreamedLevelBeLoaded(cubeLevel.name))
 			{
-				gameObject3.renderer.material = NotFoundedMaterial;
+				cubeLevel.renderer.material = NotFoundedMaterial;
 				continue;
 			}
 			// An unseen level is stored as locked and its children hidden.
-			if (!PlayerPrefs.HasKey(gameObject3.name))
+			if (!PlayerPrefs.HasKey(cubeLevel.name))
 			{
-				enumerator = UnityRuntimeServices.GetEnumerator(gameObject3.transform);
+				enumerator = UnityRuntimeServices.GetEnumerator(cubeLevel.transform);
 				while (enumerator.MoveNext())
 				{
 					object current = enumerator.Current;
@@ -96,39 +96,39 @@ public class GUISelectLevelControl : MonoBehaviour
 					transform.gameObject.SetActive(false);
 					UnityRuntimeServices.Update(enumerator, transform);
 				}
-				PlayerPrefs.SetInt(gameObject3.name, 0);
+				PlayerPrefs.SetInt(cubeLevel.name, 0);
 				continue;
 			}
-			num2 = PlayerPrefs.GetInt(gameObject3.name);
-			if (num2 == 0)
+			levelState = PlayerPrefs.GetInt(cubeLevel.name);
+			if (levelState == 0)
 			{
-				enumerator = UnityRuntimeServices.GetEnumerator(gameObject3.transform);
+				enumerator = UnityRuntimeServices.GetEnumerator(cubeLevel.transform);
 				while (enumerator.MoveNext())
 				{
-					object current3 = enumerator.Current;
-					if (!(current3 is Transform))
+					object current = enumerator.Current;
+					if (!(current is Transform))
 					{
-						current3 = RuntimeServices.Coerce(current3, typeof(Transform));
+						current = RuntimeServices.Coerce(current, typeof(Transform));
 					}
-					transform = (Transform)current3;
+					transform = (Transform)current;
 					transform.gameObject.SetActive(false);
 					UnityRuntimeServices.Update(enumerator, transform);
 				}
 			}
-			else if (num2 == 2)
+			else if (levelState == 2)
 			{
-				SelectLevel_Properties selectLevel_Properties = (SelectLevel_Properties)gameObject3.GetComponent(typeof(SelectLevel_Properties));
-				IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(gameObject3.transform);
-				while (enumerator2.MoveNext())
+				SelectLevel_Properties selectLevel_Properties = (SelectLevel_Properties)cubeLevel.GetComponent(typeof(SelectLevel_Properties));
+				enumerator = UnityRuntimeServices.GetEnumerator(cubeLevel.transform);
+				while (enumerator.MoveNext())
 				{
-					object current2 = enumerator2.Current;
-					if (!(current2 is Transform))
+					object current = enumerator.Current;
+					if (!(current is Transform))
 					{
-						current2 = RuntimeServices.Coerce(current2, typeof(Transform));
+						current = RuntimeServices.Coerce(current, typeof(Transform));
 					}
-					Transform transform2 = (Transform)current2;
-					transform2.gameObject.renderer.material = selectLevel_Properties.CompleteMaterial;
-					UnityRuntimeServices.Update(enumerator2, transform2);
+					transform = (Transform)current;
+					transform.gameObject.renderer.material = selectLevel_Properties.CompleteMaterial;
+					UnityRuntimeServices.Update(enumerator, transform);
 				}
 			}
 		}
@@ -207,10 +207,10 @@ public class GUISelectLevelControl : MonoBehaviour
 				}
 				if (Input.touchCount == 1)
 				{
-					Touch touch2 = Input.touches[0];
-					if (touch2.phase == TouchPhase.Began)
+					Touch touch = Input.touches[0];
+					if (touch.phase == TouchPhase.Began)
 					{
-						ray = Camera.main.ScreenPointToRay(touch2.position);
+						ray = Camera.main.ScreenPointToRay(touch.position);
 						if (Physics.Raycast(ray, out hit))
 						{
 							obj = hit.collider.gameObject.name;
@@ -219,17 +219,17 @@ public class GUISelectLevelControl : MonoBehaviour
 				}
 				if (obj != string.Empty)
 				{
-					SelectLevel_Animation selectLevel_Animation2 = (SelectLevel_Animation)gameObject.GetComponent(typeof(SelectLevel_Animation));
+					SelectLevel_Animation selectLevel_Animation = (SelectLevel_Animation)gameObject.GetComponent(typeof(SelectLevel_Animation));
 					DemoSelectLevelControl demoSelectLevelControl = (DemoSelectLevelControl)gameObject.GetComponent(typeof(DemoSelectLevelControl));
 					// The demo allows entry only from zone 1; the full version allows any zone.
-					if ((demoSelectLevelControl.isDemo && selectLevel_Animation2.CurrentZone == 1) || !demoSelectLevelControl.isDemo)
+					if ((demoSelectLevelControl.isDemo && selectLevel_Animation.CurrentZone == 1) || !demoSelectLevelControl.isDemo)
 					{
 						audioControl.PlayClick();
 						if (PlayerPrefs.HasKey(obj))
 						{
-							int @int = PlayerPrefs.GetInt(obj);
+							int levelState = PlayerPrefs.GetInt(obj);
 							// Only open (1) or completed (2) levels load; locked ones just click.
-							if (@int == 2 || @int == 1)
+							if (levelState == 2 || levelState == 1)
 							{
 								StartCoroutine(FadeOutCoroutine(obj));
 							}

@@ -22,7 +22,7 @@ public class SelectLevel_Animation : MonoBehaviour
 	/// </summary>
 	public virtual void MoveLeft()
 	{
-		int num = 1;
+		int nextZone = 1;
 		if (!PlayerPrefs.HasKey("CurrentZone"))
 		{
 			return;
@@ -34,24 +34,24 @@ public class SelectLevel_Animation : MonoBehaviour
 			CurrentZone = PlayerPrefs.GetInt("CurrentZone");
 			if (CurrentZone == 1)
 			{
-				num = maxZones;
+				nextZone = maxZones;
 			}
 			else
 			{
-				num = CurrentZone - 1;
+				nextZone = CurrentZone - 1;
 			}
-			if (SelectZone(CurrentZone, num))
+			if (SelectZone(CurrentZone, nextZone))
 			{
-				PlayerPrefs.SetInt("CurrentZone", num);
+				PlayerPrefs.SetInt("CurrentZone", nextZone);
 				GameObject gameObject = GameObject.FindGameObjectWithTag("ZoneName");
-				gameObject.guiText.text = "ZONE " + num.ToString();
+				gameObject.guiText.text = "ZONE " + nextZone.ToString();
 			}
 		}
 	}
 
 	public virtual void MoveRight()
 	{
-		int num = 1;
+		int nextZone = 1;
 		if (!PlayerPrefs.HasKey("CurrentZone"))
 		{
 			return;
@@ -61,17 +61,17 @@ public class SelectLevel_Animation : MonoBehaviour
 			CurrentZone = PlayerPrefs.GetInt("CurrentZone");
 			if (CurrentZone == maxZones)
 			{
-				num = 1;
+				nextZone = 1;
 			}
 			else
 			{
-				num = CurrentZone + 1;
+				nextZone = CurrentZone + 1;
 			}
-			if (SelectZone(CurrentZone, num))
+			if (SelectZone(CurrentZone, nextZone))
 			{
-				PlayerPrefs.SetInt("CurrentZone", num);
+				PlayerPrefs.SetInt("CurrentZone", nextZone);
 				GameObject gameObject = GameObject.FindGameObjectWithTag("ZoneName");
-				gameObject.guiText.text = "ZONE " + num.ToString();
+				gameObject.guiText.text = "ZONE " + nextZone.ToString();
 			}
 		}
 	}
@@ -94,19 +94,19 @@ public class SelectLevel_Animation : MonoBehaviour
 		{
 			// One clip per zone pair, named by the lower zone first: 3 to 2 plays zone2-3.
 			string text = "zone";
-			bool flag = default(bool);
+			bool reverse = default(bool);
 			if (StartZone < EndZone)
 			{
 				text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(StartZone.ToString(), "-"), EndZone.ToString()));
-				flag = false;
+				reverse = false;
 			}
 			else
 			{
 				text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(EndZone.ToString(), "-"), StartZone.ToString()));
-				flag = true;
+				reverse = true;
 			}
 			nameCurrentAnimation = text;
-			if (!flag)
+			if (!reverse)
 			{
 				animation[text].speed = 1f;
 				animation[text].time = 0f;
